@@ -1,0 +1,53 @@
+using BradeMex.NET.Helpers;
+using System.Text.RegularExpressions;
+using Newtonsoft.Json;
+using BradeMex.NET.Models.Enums;
+
+namespace BradeMex.NET.Bodies
+{
+    public class ZoneDefinition
+    {
+        public ControlType ControlType { get; set; }
+
+        [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+        public string? href { get; set; }
+
+        [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+        public string? Name { get; set; }
+    }
+    public class ZoneDefinitionBody : ILeapBody
+    {
+        public List<uint> Ids
+        {
+            get
+            {
+                var m = new List<uint>();
+                
+                // No closing slash is needed here, so "/zone/12" gives 12; unlike the status
+                // bodies, the list is rebuilt on every read.
+                var m1 = Regex.Match(Zone.href, @"\/(?<id>[0-9]+)");
+                if (m1.Success)
+                {
+                    try
+                    {
+                        // Overflowing values are dropped and the list stays empty.
+                        m.Add(uint.Parse(m1.Groups["id"].Value));
+                    }
+                    catch
+                    {
+                    }
+                }
+                
+                return m;
+            }
+        }
+
+        public ZoneDefinition Zone { get; set; }
+    }
+
+    public class MultiZoneDefinitionBody : ILeapBody
+    {
+        public List<uint> Ids { get; set; }
+        public ZoneDefinition[] Zones { get; set; }
+    }
+}

@@ -1,0 +1,35 @@
+using BradeMex.NET.Helpers;
+using BradeMex.NET.Models;
+
+namespace BradeMex.NET.Commands
+{
+    /// <summary>
+    ///     Sends a command to subscribe to all-area change events.
+    /// </summary>
+    public class SubscribeToAllAreasCommand : ICommand
+    {
+        /// <summary>
+        /// Sent with the request so that later change events can be matched to this subscription.
+        /// </summary>
+        public string ClientTag { get; }
+
+        /// <summary>
+        ///     Sends a command to subscribe to all-area change events.
+        /// </summary>
+        /// <param name="clientTag"></param>
+        public SubscribeToAllAreasCommand(string clientTag)
+        {
+            ClientTag = clientTag;
+        }
+
+        public async Task ExecuteAsync(CommandContext context)
+        {
+            // The request goes out under ClientTag; a failed subscribe throws without the status
+            // code.
+            var res = await context.SendJsonMessage<LeapBaseMessage>(ProtocolUtil.BuildAllAreaSubscribe(), ClientTag);
+
+            if (!res.IsSuccessStatusCode())
+                throw new Exception("Failed to subscribe to all areas.");
+        }
+    }
+}

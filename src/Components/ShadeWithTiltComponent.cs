@@ -1,0 +1,82 @@
+using BradeMex.NET.Bodies;
+using BradeMex.NET.Commands;
+using BradeMex.NET.Models;
+using BradeMex.NET.Models.Enums;
+using Serilog;
+using System;
+using System.Threading.Tasks;
+
+namespace BradeMex.NET.Components
+{
+    /// <summary>
+    /// Shade zone whose LevelChanged event carries both level and tilt.
+    /// </summary>
+    public class ShadeWithTiltComponent : ZoneComponent
+    {
+        private readonly ILogger _log = Log.ForContext<ZoneComponent>();
+
+        public ShadeWithTiltComponent(int zoneId, BradeMexProcessor processor) : base(zoneId, processor)
+        {
+            ZoneStatusChanged += OnLevelChanged;
+        }
+
+        public event EventHandler<LevelWithTiltChangedEventArgs>? LevelChanged;
+
+        /// <summary>
+        /// Needs a level to be present, but the result is whether SwitchedLevel is On, not the
+        /// level.
+        /// </summary>
+        public async Task<bool?> GetOrRequestLevelAsync()
+        {
+            var status = await GetOrRequestZoneStatusAsync();
+            if (status.Level.HasValue)
+            {
+                return status.SwitchedLevel == SwitchedLevel.On;
+            }
+            _log.Warning("Zone {ZoneId} level is not available.", ZoneId);
+            return null;
+        }
+
+        /// <summary>
+        /// Level and tilt are nullable, so either one can be left out of the command.
+        /// </summary>
+        public async Task GoToShadeLevelWithTilt(float? level, float? tilt, TimeSpan? delay = null)
+        {
+            await _processor.ExecuteCommandAsync(
+                new GoToShadeLevelWithTiltCommand(ZoneId, level, tilt, delay));
+        }
+
+        public async Task StopShade()
+        {
+            await _processor.ExecuteCommandAsync(new StopCommand(ZoneId));
+        }
+
+        public async Task StopTilt()
+        {
+            await _processor.ExecuteCommandAsync(new StopTiltCommand(ZoneId));
+        }
+
+        /// <summary>
+        /// Unlike ShadeComponent, this handler is never subscribed to DefinitionObtained in the
+        /// shown code.
+        /// </summary>
+        private void OnDefinitionObtained(object? sender, EventArgs e)
+        {
+            _log.Debug("Validating ShadeWithTilt for Zone {ZoneId}.", ZoneId);
+            if (_zoneDefinition == null)
+                return;
+            if (_zoneDefinition.ControlType != ControlType.Shade)
+                _log.Error("Zone {ZoneId} is not control type \"Shade\", but \"Shade\" was created.", ZoneId);
+        }
+
+        /// <summary>
+        /// Raised only when a level is present; tilt may still be null in the event.
+        /// </summary>
+        private void OnLevelChanged(object? sender, EventArgs args)
+        {
+            if (_zoneStatus?.Level != null)
+                LevelChanged?.Invoke(this, new LevelWithTiltChangedEventArgs(
+                    (int?)_zoneStatus.Level, (int?)_zoneStatus?.Tilt));
+        }
+    }
+}

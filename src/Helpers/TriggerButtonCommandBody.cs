@@ -1,0 +1,19 @@
+using System.Collections.Generic;
+using BradeMex.NET.Bodies;
+using BradeMex.NET.Models.Enums;
+
+namespace BradeMex.NET.Helpers;
+
+/// <summary>
+/// Body for a button command request, which the hub reads as the Command object.
+/// </summary>
+public class TriggerButtonCommandBody : ILeapBody
+{
+    public List<uint> Ids { get; }
+    public TriggerButtonCommandSubBody Command { get; set; }
+}
+
+public class TriggerButtonCommandSubBody
+{
+    public ButtonEventState CommandType { get; set; }
+}

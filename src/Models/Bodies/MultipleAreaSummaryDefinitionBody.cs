@@ -1,0 +1,21 @@
+using BradeMex.NET.Bodies;
+using System.Collections.Generic;
+
+namespace BradeMex.NET.Models.Bodies
+{
+    /// <summary>
+    /// Class housing multiple AreaSummaries
+    /// </summary>
+    public class MultipleAreaSummaryDefinitionBody : ILeapBody
+    {
+        /// <summary>
+        /// Returns Ids of multiple Areas
+        /// </summary>
+        public List<uint> Ids { get; }
+
+        /// <summary>
+        /// List of AreaSummary
+        /// </summary>
+        public List<AreaSummary>? AreaSummaries { get; set; }
+    }
+}

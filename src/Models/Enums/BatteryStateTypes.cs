@@ -1,0 +1,12 @@
+namespace BradeMex.NET.Models.Enums
+{
+    /// <summary>
+    /// Unknown is 0, so an unset value reads as Unknown.
+    /// </summary>
+    public enum BatteryStateTypes
+    {
+        Unknown = 0,
+        Bad,
+        Good
+    }
+}

@@ -1,0 +1,14 @@
+namespace BradeMex.NET.Models.Enums
+{
+    /// <summary>
+    /// Unknown is 0, so an unset value reads as Unknown.
+    /// </summary>
+    public enum ButtonEventFeedback
+    {
+        Unknown = 0,
+        Press,
+        Release,
+        MultiTap,
+        LongHold
+    }
+}

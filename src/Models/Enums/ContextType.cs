@@ -1,0 +1,11 @@
+namespace BradeMex.NET.Models.Enums
+{
+    /// <summary>
+    /// Uknown is 0, so an unset value reads as Uknown.
+    /// </summary>
+    public enum ContextType
+    {
+        Uknown = 0,
+        Application
+    }
+}

@@ -1,0 +1,18 @@
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
+
+namespace BradeMex.NET.Models.Enums
+{
+    /// <summary>
+    /// Serialized by name; Unknown is 0 and the default.
+    /// </summary>
+    [JsonConverter(typeof(StringEnumConverter))]
+    public enum HvacFanStatus
+    {
+        Unknown = 0,
+        High,
+        Medium,
+        Low,
+        Off
+    }
+}

@@ -1,0 +1,21 @@
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
+
+namespace BradeMex.NET.Models.Enums
+{
+    /// <summary>
+    /// Serialized by name; Unknown is 0 and the default.
+    /// </summary>
+    [JsonConverter(typeof(StringEnumConverter))]
+    public enum HvacOperatingMode
+    {
+        Unknown = 0,
+        Off,
+        Heat,
+        Cool,
+        Auto,
+        EmergencyHeat,
+        Fan,
+        Dry
+    }
+}
