@@ -55,7 +55,7 @@ public class DimmableZoneComponent : ZoneComponent
         
          // A control type other than dimmer is only logged. The component keeps running, and the
          // next line still reports it as valid.
-         if (_zoneDefinition.ControlType != Models.Enums.ZoneControlType.Dimmer)
+         if (_zoneDefinition.ControlType != Models.Enums.ControlType.Dimmed)
          {
              _log.Error("Zone {ZoneId} is not dimmable, but DimmableZoneComponent was created.", ZoneId);
          }

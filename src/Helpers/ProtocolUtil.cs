@@ -417,7 +417,7 @@ public class ProtocolUtil
             Header = new LeapHeader { MessageBodyType = MessageBodyType.OneLoginDefinition, Url = $"/login" },
             Body = new LoginUpdateBody
             {
-                Login = new Login
+                Login = new LoginBody
                 {
                     ContextType = ContextType.Application,
                     LoginId = username,

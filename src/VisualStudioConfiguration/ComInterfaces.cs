@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
+using Microsoft.VisualStudio.Setup.Configuration;
 
 #pragma warning disable CS1591
 
