@@ -1,0 +1,57 @@
+using System.Collections.Concurrent;
+using BelridorHub;
+using Serilog;
+using Serilog.Core;
+using Serilog.Events;
+using Xunit;
+
+// The hub stand-in listens on the library's fixed ports, so tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace BradeMex.NET.Tests;
+
+internal static class TestHub
+{
+    public const string Host = "127.0.0.1";
+
+    public static Layout DefaultLayout() => Layout.Load(Path.Combine(AppContext.BaseDirectory, "layout.json"));
+
+    public static Hub Start(Layout? layout = null)
+    {
+        var hub = new Hub(layout ?? DefaultLayout());
+        hub.Start();
+        return hub;
+    }
+
+    public static async Task<BradeMexProcessor> ConnectAsync(BradeMexOptions? options = null)
+    {
+        var layout = DefaultLayout();
+        var processor = new BradeMexProcessor(options ?? BradeMexOptions.CreateWithUsernamePasswordAuth(Host, layout.UserName, layout.Password));
+        await processor.ReadyTcs.Task.WaitAsync(TimeSpan.FromSeconds(10));
+        return processor;
+    }
+
+    /// <summary>Waits for the first value that an event hands to report.</summary>
+    public static async Task<T> NextAsync<T>(Action<Action<T>> subscribe, Func<Task> action, Func<T, bool>? where = null)
+    {
+        var seen = new TaskCompletionSource<T>(TaskCreationOptions.RunContinuationsAsynchronously);
+        subscribe(value => { if (where == null || where(value)) seen.TrySetResult(value); });
+        await action();
+        return await seen.Task.WaitAsync(TimeSpan.FromSeconds(5));
+    }
+}
+
+/// <summary>Collects the library's log messages while a test runs.</summary>
+internal sealed class LogCapture : ILogEventSink, IDisposable
+{
+    private readonly ConcurrentQueue<string> _messages = new();
+
+    public LogCapture() =>
+        Log.Logger = new LoggerConfiguration().MinimumLevel.Debug().WriteTo.Sink(this).CreateLogger();
+
+    public IEnumerable<string> Messages => _messages;
+
+    public void Emit(LogEvent logEvent) => _messages.Enqueue(logEvent.RenderMessage());
+
+    public void Dispose() => Log.Logger = Logger.None;
+}
