@@ -1,6 +1,7 @@
 using System.Threading.Channels;
 using BradeMex.NET.Commands;
 using BradeMex.NET.Components;
+using BradeMex.NET.Helpers;
 using BradeMex.NET.Models;
 using BradeMex.NET.Transport;
 using Newtonsoft.Json;
@@ -53,10 +54,12 @@ public class BradeMexProcessor : IAsyncDisposable
 
     public async ValueTask DisposeAsync()
     {
+        await _pingTimer.DisposeAsync();
+
         try
         {
-            await ExecuteCommandUnsafeAsync(new UnsubscribeFromUrl(AreaSubscriberClientTag));
-            await ExecuteCommandUnsafeAsync(new UnsubscribeFromUrl(ZoneSubscriberClientTag));
+            await ExecuteCommandUnsafeAsync(new UnsubscribeFromUrl(ProtocolUtil.BuildAllAreaSubscribe().Header.Url!));
+            await ExecuteCommandUnsafeAsync(new UnsubscribeFromUrl(ProtocolUtil.BuildAllZoneSubscribe().Header.Url!));
 
             foreach (var comp in _components)
                 comp.Cleanup(this);

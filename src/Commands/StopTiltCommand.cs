@@ -14,16 +14,14 @@ public class StopTiltCommand(int zoneId) : ICommand
 
     public async Task ExecuteAsync(CommandContext context)
     {
-        // Body and Command use nested initializers without new, which assign into existing
-        // instances; both must be non-null after construction or this throws
-        // NullReferenceException.
+        // The body is created here, as in StopCommand: LeapMessage's constructor leaves it null.
         var res = await context.SendJsonMessage<LeapMessage<CommandBody>>(new LeapMessage<CommandBody>
         {
             CommuniqueType = CommuniqueType.CreateRequest,
             Header = { Url = $"/zone/{ZoneId}/commandprocessor" },
-            Body =
+            Body = new CommandBody
             {
-                Command = { CommandType = CommandType.StopTilt }
+                Command = new LeapCommand { CommandType = CommandType.StopTilt }
             }
         });
         // A failure throws with the zone and status code only.

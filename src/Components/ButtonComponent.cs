@@ -19,6 +19,8 @@ public class ButtonComponent : IComponent
     {
         ButtonId = buttonId;
         _processor = processor;
+
+        Task.Run(Startup);
     }
 
     public event EventHandler<ButtonPressedEventArgs>? ButtonPressed;

@@ -29,6 +29,8 @@ namespace BradeMex.NET.Components
         {
             LedId = ledId;
             _processor = processor;
+
+            Task.Run(Startup);
         }
 
         public event EventHandler<LedStateUpdatedEventArgs>? LedStateChanged;

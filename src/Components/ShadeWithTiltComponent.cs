@@ -18,20 +18,21 @@ namespace BradeMex.NET.Components
         public ShadeWithTiltComponent(int zoneId, BradeMexProcessor processor) : base(zoneId, processor)
         {
             ZoneStatusChanged += OnLevelChanged;
+            DefinitionObtained += OnDefinitionObtained;
         }
 
         public event EventHandler<LevelWithTiltChangedEventArgs>? LevelChanged;
 
         /// <summary>
-        /// Needs a level to be present, but the result is whether SwitchedLevel is On, not the
-        /// level.
+        /// Returns null, with a warning, when the status carries no level; any fraction in the
+        /// level is dropped by the int cast.
         /// </summary>
-        public async Task<bool?> GetOrRequestLevelAsync()
+        public async Task<int?> GetOrRequestLevelAsync()
         {
             var status = await GetOrRequestZoneStatusAsync();
             if (status.Level.HasValue)
             {
-                return status.SwitchedLevel == SwitchedLevel.On;
+                return (int)status.Level.Value;
             }
             _log.Warning("Zone {ZoneId} level is not available.", ZoneId);
             return null;
@@ -57,16 +58,15 @@ namespace BradeMex.NET.Components
         }
 
         /// <summary>
-        /// Unlike ShadeComponent, this handler is never subscribed to DefinitionObtained in the
-        /// shown code.
+        /// A wrong control type is only logged; the component keeps working.
         /// </summary>
         private void OnDefinitionObtained(object? sender, EventArgs e)
         {
             _log.Debug("Validating ShadeWithTilt for Zone {ZoneId}.", ZoneId);
             if (_zoneDefinition == null)
                 return;
-            if (_zoneDefinition.ControlType != ControlType.Shade)
-                _log.Error("Zone {ZoneId} is not control type \"Shade\", but \"Shade\" was created.", ZoneId);
+            if (_zoneDefinition.ControlType != ControlType.ShadeWithTilt)
+                _log.Error("Zone {ZoneId} is not control type \"ShadeWithTilt\", but \"ShadeWithTilt\" was created.", ZoneId);
         }
 
         /// <summary>

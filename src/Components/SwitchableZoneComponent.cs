@@ -18,6 +18,7 @@ namespace BradeMex.NET.Components
         public SwitchableZoneComponent(int zoneId, BradeMexProcessor processor) : base(zoneId, processor)
         {
             ZoneStatusChanged += OnSwitchedChanged;
+            DefinitionObtained += OnDefinitionObtained;
         }
 
         public event EventHandler<SwitchedLevelChangedEventArgs>? LevelChanged;
@@ -43,7 +44,7 @@ namespace BradeMex.NET.Components
         }
 
         /// <summary>
-        /// Not subscribed to DefinitionObtained in the shown code, so this check does not run.
+        /// A wrong control type is only logged; the component keeps working.
         /// </summary>
         private void OnDefinitionObtained(object? sender, EventArgs e)
         {

@@ -465,6 +465,7 @@ public class ProtocolUtil
         {
             CommuniqueType = CommuniqueType.UpdateRequest,
             Header = new LeapHeader { Url = $"/led/{ledId}/status" },
+            Body = new LEDBody { LEDStatus = new LEDStatus { State = state } }
         };
         return message;
     }

@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using BradeMex.NET.Bodies;
 using BradeMex.NET.Models.Enums;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
 
 namespace BradeMex.NET.Helpers;
 
@@ -15,5 +17,6 @@ public class TriggerButtonCommandBody : ILeapBody
 
 public class TriggerButtonCommandSubBody
 {
+    [JsonConverter(typeof(StringEnumConverter))]
     public ButtonEventState CommandType { get; set; }
 }

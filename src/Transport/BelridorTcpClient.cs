@@ -35,6 +35,9 @@ public class BelridorTcpClient : IAsyncDisposable
     {
         _log.Debug("Disposing BelridorTcpClient resources...");
 
+        // Ends the connection loop, so that it does not connect again.
+        _cts?.Cancel();
+
         if (_sslStream != null)
         {
             await _sslStream.DisposeAsync();

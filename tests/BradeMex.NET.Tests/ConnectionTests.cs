@@ -44,10 +44,7 @@ public class ConnectionTests
     public async Task Pairing_WritesAPfx_WhoseCertificateAloneReachesReady_UnlikeAForeignOne()
     {
         await using var hub = TestHub.Start();
-        var pfx = Path.Combine(Path.GetTempPath(), $"paired-{Guid.NewGuid()}.pfx");
-        await LapPairingHelper.PairAndGeneratePfxFile(TestHub.Host, pfx);
-        var certificate = X509CertificateLoader.LoadPkcs12FromFile(pfx, null);
-        File.Delete(pfx);
+        var certificate = await TestHub.PairAsync();
         Assert.True(certificate.HasPrivateKey);
 
         await using (var processor = await TestHub.ConnectAsync(BradeMexOptions.CreateWithClientCertificateAuth(TestHub.Host, certificate)))

@@ -1,4 +1,5 @@
 using System.Collections.Concurrent;
+using System.Security.Cryptography.X509Certificates;
 using BelridorHub;
 using Serilog;
 using Serilog.Core;
@@ -29,6 +30,25 @@ internal static class TestHub
         var processor = new BradeMexProcessor(options ?? BradeMexOptions.CreateWithUsernamePasswordAuth(Host, layout.UserName, layout.Password));
         await processor.ReadyTcs.Task.WaitAsync(TimeSpan.FromSeconds(10));
         return processor;
+    }
+
+    /// <summary>Pairs with the hub and loads the certificate that pairing wrote.</summary>
+    public static async Task<X509Certificate2> PairAsync()
+    {
+        var pfx = Path.Combine(Path.GetTempPath(), $"paired-{Guid.NewGuid()}.pfx");
+        await LapPairingHelper.PairAndGeneratePfxFile(Host, pfx);
+        try { return X509CertificateLoader.LoadPkcs12FromFile(pfx, null); }
+        finally { File.Delete(pfx); }
+    }
+
+    /// <summary>Waits until the hub holds the given number of subscriptions.</summary>
+    public static async Task WaitForSubscriptionsAsync(Hub hub, int count)
+    {
+        for (var tries = 0; hub.SubscriptionCount != count; tries++)
+        {
+            Assert.True(tries < 100, $"The hub holds {hub.SubscriptionCount} subscriptions, not {count}.");
+            await Task.Delay(50);
+        }
     }
 
     /// <summary>Waits for the first value that an event hands to report.</summary>

@@ -1,6 +1,8 @@
 using BradeMex.NET.Bodies;
+using BradeMex.NET.Components;
 using BradeMex.NET.Helpers;
 using BradeMex.NET.Models;
+using BradeMex.NET.Models.Enums;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -46,5 +48,47 @@ public class ProtocolTests
         var untyped = Decode("OneButtonDefinition", "{\"Button\":{}}");
         Assert.Equal(typeof(LeapBaseMessage), untyped.GetType());
         Assert.Equal("200 OK", untyped.Header.StatusCode);
+    }
+
+    [Fact]
+    public void Ids_AreReadFromTheStatusHrefs()
+    {
+        Assert.Equal(7, new ZoneStatus { href = "/zone/7/status" }.GetId());
+        Assert.Equal(-1, new ZoneStatus { href = "/zone/status" }.GetId());
+        Assert.Equal([12u], new ZoneBody { ZoneStatus = { href = "/zone/12/status" } }.Ids);
+        Assert.Equal([2u], new AreaBody { AreaStatus = { href = "/area/2/status" } }.Ids);
+        Assert.Empty(new AreaBody { AreaStatus = { href = "/area/2" } }.Ids);
+        Assert.Equal([1u], new LEDBody { LEDStatus = { href = "/led/1/status" } }.Ids);
+        Assert.Empty(new LEDBody { LEDStatus = { href = "/led/99999999999/status" } }.Ids);
+    }
+
+    [Fact]
+    public void FadeTimes_AreSentAsHoursMinutesSeconds()
+    {
+        var area = (LeapMessage<CommandBody>)ProtocolUtil.BuildAreaCommandCreateRequest(1, CommandType.GoToGroupLightingLevel, 50, 90);
+        Assert.Equal("00:01:30", area.Body.Command.GroupLightingLevelParameters!.FadeTime);
+        var scene = (LeapMessage<CommandBody>)ProtocolUtil.BuildAreaCommandCreateRequest(1, CommandType.GoToScene, 50, 90);
+        Assert.Null(scene.Body.Command.GroupLightingLevelParameters);
+
+        var shade = (LeapMessage<CommandBody>)ProtocolUtil.BuildGoToShadeLevelCommand(20, 3, new TimeSpan(1, 2, 3));
+        Assert.Equal("01:02:03", shade.Body.Command.ShadeLevelParameters!.FadeTime);
+        var now = (LeapMessage<CommandBody>)ProtocolUtil.BuildGoToShadeLevelWithTiltCommand(20, null, 4);
+        Assert.Null(now.Body.Command.ShadeWithTiltLevelParameters!.FadeTime);
+    }
+
+    [Fact]
+    public void AreaStatus_KeepsStoredFieldsThatAnUpdateLeavesOut_AndIgnoresOtherAreas()
+    {
+        var area = new AreaComponent(1, null!);
+        AreaStatus? reported = null;
+        area.AreaStatusChanged += (_, status) => reported = status;
+        LeapMessage<AreaBody> Update(AreaStatus status) => new() { Body = new AreaBody { AreaStatus = status } };
+
+        area.Accept(Update(new AreaStatus { href = "/area/1/status", Level = 50, CurrentScene = new CurrentScene { href = "/scene/1" } }));
+        area.Accept(Update(new AreaStatus { href = "/area/1/status", CurrentScene = new CurrentScene { href = "/scene/2" } }));
+        area.Accept(Update(new AreaStatus { href = "/area/2/status", Level = 90 }));
+
+        Assert.Equal((ushort)50, reported!.Level);
+        Assert.Equal("/scene/2", reported.GetCurrentSceneHref());
     }
 }
