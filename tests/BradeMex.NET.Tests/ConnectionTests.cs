@@ -41,14 +41,24 @@ public class ConnectionTests
     }
 
     [Fact]
-    public async Task Pairing_WritesAPfx_WhoseCertificateAloneReachesReady_UnlikeAForeignOne()
+    public async Task Pairing_WritesAPfx_WithTheHubSignedCertificateAndItsKey()
+    {
+        await using var hub = TestHub.Start();
+
+        var certificate = await TestHub.PairAsync();
+
+        Assert.True(certificate.HasPrivateKey);
+        Assert.Equal("CN=Hub stand-in CA", certificate.Issuer);
+    }
+
+    [Fact]
+    public async Task PairedCertificate_ReachesReadyWithoutLogin_UnlikeAForeignOne()
     {
         await using var hub = TestHub.Start();
         var certificate = await TestHub.PairAsync();
-        Assert.True(certificate.HasPrivateKey);
 
         await using (var processor = await TestHub.ConnectAsync(BradeMexOptions.CreateWithClientCertificateAuth(TestHub.Host, certificate)))
-            await processor.ExecuteCommandAsync(new PingCommand());
+            Assert.Equal(1, hub.ClientCount);
 
         using var log = new LogCapture();
         var foreign = new CertificateRequest("CN=foreign", RSA.Create(2048), HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1)
