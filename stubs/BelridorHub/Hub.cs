@@ -227,17 +227,16 @@ public sealed class Hub : IAsyncDisposable
         return chain.Build(certificate);
     }
 
-    private JObject ZoneStatus(int id)
-    {
-        var status = new JObject { ["href"] = $"/zone/{id}/status", ["Zone"] = new JObject { ["href"] = $"/zone/{id}" } };
-        status.Merge(_zones[id]);
-        return status;
-    }
+    private JObject ZoneStatus(int id) => Status("Zone", id, _zones[id]);
 
-    private JObject AreaStatus(int id)
+    private JObject AreaStatus(int id) => Status("Area", id, _areas[id]);
+
+    /// <summary>A zone's or area's status: its hrefs and the fields that commands have set.</summary>
+    private static JObject Status(string kind, int id, JObject fields)
     {
-        var status = new JObject { ["href"] = $"/area/{id}/status", ["Area"] = new JObject { ["href"] = $"/area/{id}" } };
-        status.Merge(_areas[id]);
+        var href = $"/{kind.ToLowerInvariant()}/{id}";
+        var status = new JObject { ["href"] = $"{href}/status", [kind] = new JObject { ["href"] = href } };
+        status.Merge(fields);
         return status;
     }
 
