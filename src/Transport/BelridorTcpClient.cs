@@ -68,8 +68,8 @@ public class BelridorTcpClient : IAsyncDisposable
 
     public void Restart()
     {
-        Stop();
-        Start();
+        // Closes the connection; the connection loop connects again after its pause.
+        _client?.Dispose();
     }
 
     public async void Stop()

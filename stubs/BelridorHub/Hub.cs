@@ -54,8 +54,8 @@ public sealed class Hub : IAsyncDisposable
         _ca = request.CreateSelfSigned(DateTimeOffset.UtcNow.AddDays(-1), DateTimeOffset.UtcNow.AddYears(10));
     }
 
-    /// <summary>Open connections on the LEAP port that have logged in or presented a certificate issued here.</summary>
-    public int ClientCount { get { lock (_gate) return _connections.Count(c => c.Authenticated); } }
+    /// <summary>Open connections on the LEAP port, whether or not they have logged in.</summary>
+    public int ClientCount { get { lock (_gate) return _connections.Count; } }
 
     /// <summary>Live subscriptions of all connections.</summary>
     public int SubscriptionCount { get { lock (_gate) return _connections.Sum(c => c.Subscriptions.Count); } }

@@ -25,17 +25,16 @@ public class ConnectionTests
     }
 
     [Fact]
-    public async Task WrongPassword_LogsLoginFailed_AndNeverComesReady()
+    public async Task WrongPassword_NeverComesReady_RetriesOnOneConnection_UntilDisposed()
     {
         using var log = new LogCapture();
         await using var hub = TestHub.Start();
-        await using var processor = new BradeMexProcessor(BradeMexOptions.CreateWithUsernamePasswordAuth(TestHub.Host, "admin", "wrong"));
+        var processor = new BradeMexProcessor(BradeMexOptions.CreateWithUsernamePasswordAuth(TestHub.Host, "admin", "wrong"));
         var ready = false;
         processor.Ready += (_, _) => ready = true;
 
-        await Task.Delay(TimeSpan.FromSeconds(2));
+        await TestHub.AssertRefusedClientRetriesAloneUntilDisposedAsync(hub, processor, log);
 
-        Assert.Contains(log.Messages, m => m.StartsWith("Login failed"));
         Assert.False(ready);
         Assert.False(processor.ReadyTcs.Task.IsCompleted);
     }
@@ -63,10 +62,9 @@ public class ConnectionTests
         using var log = new LogCapture();
         var foreign = new CertificateRequest("CN=foreign", RSA.Create(2048), HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1)
             .CreateSelfSigned(DateTimeOffset.UtcNow.AddDays(-1), DateTimeOffset.UtcNow.AddDays(1));
-        await using var refused = new BradeMexProcessor(BradeMexOptions.CreateWithClientCertificateAuth(TestHub.Host, foreign));
-        await Task.Delay(TimeSpan.FromSeconds(2));
+        var refused = new BradeMexProcessor(BradeMexOptions.CreateWithClientCertificateAuth(TestHub.Host, foreign));
+        await TestHub.AssertRefusedClientRetriesAloneUntilDisposedAsync(hub, refused, log);
         Assert.False(refused.ReadyTcs.Task.IsCompleted);
-        Assert.Contains(log.Messages, m => m.StartsWith("Login failed"));
     }
 
     [Fact]

@@ -1,4 +1,5 @@
 using System.Collections.Concurrent;
+using System.Diagnostics;
 using System.Security.Cryptography.X509Certificates;
 using BelridorHub;
 using Serilog;
@@ -49,6 +50,31 @@ internal static class TestHub
             Assert.True(tries < 100, $"The hub holds {hub.SubscriptionCount} subscriptions, not {count}.");
             await Task.Delay(50);
         }
+    }
+
+    /// <summary>
+    /// Watches a processor that the hub refuses from its first "Login failed" over one 5 s reconnect pause: it tries
+    /// once more, never holds more than one connection open, closes the refused one, and holds none once disposed.
+    /// </summary>
+    public static async Task AssertRefusedClientRetriesAloneUntilDisposedAsync(Hub hub, BradeMexProcessor processor, LogCapture log)
+    {
+        int Failures() => log.Messages.Count(m => m.StartsWith("Login failed"));
+        for (var tries = 0; Failures() == 0; tries++)
+        {
+            Assert.True(tries < 100, "The hub did not refuse the processor.");
+            await Task.Delay(50);
+        }
+
+        var mostOpen = 0;
+        for (var watch = Stopwatch.StartNew(); watch.Elapsed < TimeSpan.FromSeconds(6.5); await Task.Delay(20))
+            mostOpen = Math.Max(mostOpen, hub.ClientCount);
+        Assert.InRange(mostOpen, 0, 1);
+        Assert.Equal(2, Failures());
+        Assert.Equal(0, hub.ClientCount);
+
+        await processor.DisposeAsync();
+        await Task.Delay(TimeSpan.FromSeconds(1));
+        Assert.Equal(0, hub.ClientCount);
     }
 
     /// <summary>Waits for the first value that an event hands to report.</summary>
