@@ -129,8 +129,10 @@ public class BradeMexProcessor : IAsyncDisposable
         component.Cleanup(this);
     }
 
-    private void ClientOnDisconnected(object? sender, EventArgs e)
+    private async void ClientOnDisconnected(object? sender, EventArgs e)
     {
+        if (sender is BelridorTcpClient client)
+            await client.DisposeAsync();
         ObtainClient();
     }
 

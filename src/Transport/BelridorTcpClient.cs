@@ -125,6 +125,8 @@ public class BelridorTcpClient : IAsyncDisposable
             try
             {
                 _log.Debug("Attempting to connect to {Host}:{Port}...", Host, Port);
+                _sslStream?.Dispose();
+                _client?.Dispose();
                 _client = new TcpClient();
                 await _client.ConnectAsync(Host, Port, token);
 

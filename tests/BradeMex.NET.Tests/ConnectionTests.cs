@@ -1,9 +1,11 @@
+using System.Net.NetworkInformation;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using BradeMex.NET.Bodies;
 using BradeMex.NET.Commands;
 using BradeMex.NET.Models;
 using BradeMex.NET.Models.Enums;
+using BelridorHub;
 using Xunit;
 
 namespace BradeMex.NET.Tests;
@@ -22,6 +24,35 @@ public class ConnectionTests
 
         await Task.WhenAll(ready.Task, processor.ReadyTcs.Task).WaitAsync(TimeSpan.FromSeconds(10));
         Assert.Equal(2, hub.SubscriptionCount);
+    }
+
+    [Fact]
+    public async Task HubClosingTheConnection_ClosesTheClientSide_AndTheClientLogsInAgain()
+    {
+        var hub = TestHub.Start();
+        BradeMexProcessor? processor = null;
+        try
+        {
+            processor = await TestHub.ConnectAsync();
+            var readyAgain = new TaskCompletionSource();
+            processor.Ready += (_, _) => readyAgain.TrySetResult();
+
+            await hub.DisposeAsync();
+            await Task.Delay(TimeSpan.FromSeconds(1));
+            Assert.DoesNotContain(IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpConnections(),
+                c => c.RemoteEndPoint.Port == Hub.LeapPort && c.State == TcpState.CloseWait);
+
+            hub = TestHub.Start();
+            await readyAgain.Task.WaitAsync(TimeSpan.FromSeconds(10));
+            Assert.Equal(1, hub.ClientCount);
+        }
+        finally
+        {
+            // The processor goes first, so that its disposal still reaches the hub.
+            if (processor != null)
+                await processor.DisposeAsync();
+            await hub.DisposeAsync();
+        }
     }
 
     [Fact]
