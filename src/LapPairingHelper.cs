@@ -45,12 +45,11 @@ namespace BradeMex.NET
 				EnabledSslProtocols = SslProtocols.Tls12
 			});
 
-			var buffer = new byte[4096];
-			int bytesRead = await sslStream.ReadAsync(buffer);
-			if (bytesRead == 0)
+			using var reader = new StreamReader(sslStream);
+			string? messageText = await reader.ReadLineAsync();
+			if (messageText == null)
 				throw new Exception("No data received from the device during pairing.");
 
-			string messageText = Encoding.UTF8.GetString(buffer, 0, bytesRead);
 			var message = JsonConvert.DeserializeObject<LapPermissionMessage>(messageText);
 			if (message == null)
 				throw new Exception("Failed to deserialize permission message.");
@@ -64,9 +63,8 @@ namespace BradeMex.NET
 			string pairRequestString = CreatePairRequest(rsa);
 			await sslStream.WriteAsync(Encoding.UTF8.GetBytes(pairRequestString));
 
-			bytesRead = await sslStream.ReadAsync(buffer);
-			messageText = Encoding.UTF8.GetString(buffer, 0, bytesRead);
-			var pairResponse = JsonConvert.DeserializeObject<AssociationSigningResult>(messageText);
+			messageText = await reader.ReadLineAsync();
+			var pairResponse = JsonConvert.DeserializeObject<AssociationSigningResult>(messageText ?? "");
 			if (pairResponse?.Body.SigningResult.Certificate == null)
 				throw new Exception("Pairing failed: Invalid response from device.");
 

@@ -18,6 +18,7 @@ public sealed class Hub : IAsyncDisposable
     public static readonly IPAddress Address = IPAddress.Loopback;
     public const int LeapPort = 8081;
     public const int PairingPort = 8083;
+    private const int RecordSize = 1024;
 
     private static readonly string[] ButtonCommands = ["PressAndHold", "Release", "PressAndRelease", "MultiTap"];
     private static readonly string[] LedStates = ["Unknown", "On", "Off", "NormalFlash", "RapidFlash"];
@@ -96,8 +97,20 @@ public sealed class Hub : IAsyncDisposable
         });
     }
 
-    private static async Task WriteAsync(Stream stream, JObject message, string end = "\r\n") =>
-        await stream.WriteAsync(Encoding.UTF8.GetBytes(message.ToString(Formatting.None) + end));
+    /// <summary>
+    /// Sends a message in TLS records of at most RecordSize bytes with a short pause between them, as over a slow
+    /// link, so a long message reaches the reader in pieces.
+    /// </summary>
+    private static async Task WriteAsync(Stream stream, JObject message, string end = "\r\n")
+    {
+        var bytes = Encoding.UTF8.GetBytes(message.ToString(Formatting.None) + end);
+        for (var sent = 0; sent < bytes.Length; sent += RecordSize)
+        {
+            if (sent > 0)
+                await Task.Delay(20);
+            await stream.WriteAsync(bytes.AsMemory(sent, Math.Min(RecordSize, bytes.Length - sent)));
+        }
+    }
 
     #region Pairing
 
