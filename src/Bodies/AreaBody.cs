@@ -43,9 +43,8 @@ namespace BradeMex.NET.Bodies
 
                 _ids = new List<uint>();
                 // The id must sit between two slashes, so "/area/2/status" yields 2 while a bare
-                // "/area/2" does not match and leaves the list empty. A null href makes
-                // Regex.Match throw.
-                var areaMatch = Regex.Match(AreaStatus.href, @"\/(?<id>[0-9]+)\/");
+                // "/area/2" or a missing href does not match and leaves the list empty.
+                var areaMatch = Regex.Match(AreaStatus.href ?? "", @"\/(?<id>[0-9]+)\/");
                 if (areaMatch.Success)
                 {
                     try
@@ -79,7 +78,7 @@ namespace BradeMex.NET.Bodies
         /// <summary>
         /// Returns Area Id
         /// </summary>
-        public List<uint> Ids { get; }
+        public List<uint> Ids => Area?.Href == null ? new() : new() { (uint)Area.Id };
 
         /// <summary>
         /// Area housing AreaDefinition

@@ -37,9 +37,9 @@ namespace BradeMex.NET.Bodies
                 }
 
                 _ids = new List<uint>();
-                // Needs a slash after the id, as in "/device/5/status"; "/device/5" gives an empty
-                // list. A null href makes Regex.Match throw.
-                var deviceMatch = Regex.Match(DeviceStatus.href, @"\/(?<id>[0-9]+)\/");
+                // Needs a slash after the id, as in "/device/5/status"; "/device/5" or a missing
+                // href gives an empty list.
+                var deviceMatch = Regex.Match(DeviceStatus.href ?? "", @"\/(?<id>[0-9]+)\/");
                 if (deviceMatch.Success)
                 {
                     try

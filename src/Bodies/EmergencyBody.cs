@@ -37,8 +37,8 @@ namespace BradeMex.NET.Bodies
 
                 _ids = new List<uint>();
                 // Matches only an id followed by another slash, e.g. "/emergency/12/status" gives
-                // 12; "/emergency/12" gives no id. A null href throws.
-                var emergencyMatch = Regex.Match(EmergencyStatus.href, @"\/(?<id>[0-9]+)\/");
+                // 12; "/emergency/12" or a missing href gives no id.
+                var emergencyMatch = Regex.Match(EmergencyStatus.href ?? "", @"\/(?<id>[0-9]+)\/");
                 if (emergencyMatch.Success)
                 {
                     try

@@ -24,7 +24,7 @@ namespace BradeMex.NET.Bodies
         /// u16 (0,65535) level for dimmable zones
         /// </summary>
         [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
-        public ushort Level { get; set; }
+        public ushort? Level { get; set; }
 
         /// <summary>
         /// VibrancyStatus class

@@ -37,8 +37,8 @@ namespace BradeMex.NET.Bodies
 
                 _ids = new List<uint>();
                 // Unlike the other bodies, no trailing slash is needed: "/zone/5" gives 5, and
-                // only the first digit run after a slash is taken. A null href throws.
-                var match = Regex.Match(Zone.href, @"\/(?<id>[0-9]+)");
+                // only the first digit run after a slash is taken. A missing href gives no id.
+                var match = Regex.Match(Zone.href ?? "", @"\/(?<id>[0-9]+)");
                 if (match.Success)
                 {
                     try

@@ -37,8 +37,8 @@ namespace BradeMex.NET.Bodies
 
                 _ids = new List<uint>();
                 // The id must be followed by a slash, e.g. "/led/1/status" gives 1, while "/led/1"
-                // gives an empty list. A null href throws.
-                var ledMatch = Regex.Match(LEDStatus.href, @"\/(?<id>[0-9]+)\/");
+                // or a missing href gives an empty list.
+                var ledMatch = Regex.Match(LEDStatus.href ?? "", @"\/(?<id>[0-9]+)\/");
                 if (ledMatch.Success)
                 {
                     try

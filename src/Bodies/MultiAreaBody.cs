@@ -42,8 +42,8 @@ namespace BradeMex.NET.Bodies
                 foreach (var areaStatus in AreaStatuses)
                 {
                     // Ids appear in list order, one per matching href; an href without a slash
-                    // after the id adds nothing, and a null href throws.
-                    var areaMatch = Regex.Match(areaStatus.href, @"\/(?<id>[0-9]+)\/");
+                    // after the id, or none at all, adds nothing.
+                    var areaMatch = Regex.Match(areaStatus.href ?? "", @"\/(?<id>[0-9]+)\/");
                     if (areaMatch.Success)
                     {
                         try

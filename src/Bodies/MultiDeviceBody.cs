@@ -40,9 +40,9 @@ namespace BradeMex.NET.Bodies
                 _ids = new List<uint>();
                 foreach (var deviceStatus in DeviceStatuses)
                 {
-                    // Only hrefs with a slash after the id add an entry, in list order; a null
-                    // href throws.
-                    var deviceMatch = Regex.Match(deviceStatus.href, @"\/(?<id>[0-9]+)\/");
+                    // Only hrefs with a slash after the id add an entry, in list order; a missing
+                    // href adds nothing.
+                    var deviceMatch = Regex.Match(deviceStatus.href ?? "", @"\/(?<id>[0-9]+)\/");
                     if (deviceMatch.Success)
                     {
                         try

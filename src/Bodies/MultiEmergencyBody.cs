@@ -41,8 +41,8 @@ namespace BradeMex.NET.Bodies
                 foreach (var emergencyStatus in EmergencyStatuses)
                 {
                     // Each status contributes at most one id, and only when its href has a slash
-                    // after the digits; a null href throws.
-                    var emergencyMatch = Regex.Match(emergencyStatus.href, @"\/(?<id>[0-9]+)\/");
+                    // after the digits; a missing href adds nothing.
+                    var emergencyMatch = Regex.Match(emergencyStatus.href ?? "", @"\/(?<id>[0-9]+)\/");
                     if (emergencyMatch.Success)
                     {
                         try

@@ -42,9 +42,9 @@ namespace BradeMex.NET.Bodies
                 // per-entry caches stay unfilled.
                 foreach (var occupancyStatus in OccupancySensorStatuses)
                 {
-                    // Throws if an entry lacks OccupancySensorStatus or its href is null; an href
-                    // without a slash after the id adds nothing.
-                    var occupancyMatch = Regex.Match(occupancyStatus.OccupancySensorStatus.href, @"\/(?<id>[0-9]+)\/");
+                    // An entry that lacks OccupancySensorStatus or its href, or whose href has no
+                    // slash after the id, adds nothing.
+                    var occupancyMatch = Regex.Match(occupancyStatus.OccupancySensorStatus?.href ?? "", @"\/(?<id>[0-9]+)\/");
                     if (occupancyMatch.Success)
                     {
                         try

@@ -28,12 +28,10 @@ namespace BradeMex.NET.Bodies
                 }
 
                 _ids = new List<uint>();
-                // ZoneStatuses has no default, so a body without that list makes this loop throw
-                // on a null collection.
                 foreach (var areaStatus in ZoneStatuses)
                 {
-                    // Needs a slash after the digits; a null href throws. Ids keep list order.
-                    var zoneMatch = Regex.Match(areaStatus.href, @"\/(?<id>[0-9]+)\/");
+                    // Needs a slash after the digits; a missing href adds nothing. Ids keep list order.
+                    var zoneMatch = Regex.Match(areaStatus.href ?? "", @"\/(?<id>[0-9]+)\/");
                     if (zoneMatch.Success)
                     {
                         try
@@ -56,6 +54,6 @@ namespace BradeMex.NET.Bodies
         /// List of Zone Statuses
         /// </summary>
         [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
-        public List<ZoneStatus> ZoneStatuses { get; set; }
+        public List<ZoneStatus> ZoneStatuses { get; set; } = new();
     }
 }

@@ -28,13 +28,11 @@ namespace BradeMex.NET.Bodies
                 }
 
                 _ids = new List<uint>();
-                // ZoneTypeGroupStatuses has no default, so a message without it makes this loop
-                // throw.
                 foreach (var zoneStatus in ZoneTypeGroupStatuses)
                 {
-                    // Only hrefs with a slash after the id contribute, in list order; a null href
-                    // throws.
-                    var zoneMatch = Regex.Match(zoneStatus.href, @"\/(?<id>[0-9]+)\/");
+                    // Only hrefs with a slash after the id contribute, in list order; a missing
+                    // href adds nothing.
+                    var zoneMatch = Regex.Match(zoneStatus.href ?? "", @"\/(?<id>[0-9]+)\/");
                     if (zoneMatch.Success)
                     {
                         try
@@ -57,6 +55,6 @@ namespace BradeMex.NET.Bodies
         /// List of Zone Statuses
         /// </summary>
         [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
-        public List<ZoneStatus> ZoneTypeGroupStatuses { get; set; }
+        public List<ZoneStatus> ZoneTypeGroupStatuses { get; set; } = new();
     }
 }

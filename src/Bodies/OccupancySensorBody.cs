@@ -29,12 +29,10 @@ namespace BradeMex.NET.Bodies
                     return _ids;
                 }
 
-                // OccupancySensorStatus has no default, so reading Ids before it is set throws a
-                // NullReferenceException on the next line.
                 _ids = new List<uint>();
                 // The id must be followed by a slash, e.g. "/occupancysensor/3/status" gives 3; a
-                // bare path gives an empty list and a null href throws.
-                var occupancyMatch = Regex.Match(OccupancySensorStatus.href, @"\/(?<id>[0-9]+)\/");
+                // bare path, a missing status or a missing href gives an empty list.
+                var occupancyMatch = Regex.Match(OccupancySensorStatus?.href ?? "", @"\/(?<id>[0-9]+)\/");
                 if (occupancyMatch.Success)
                 {
                     try

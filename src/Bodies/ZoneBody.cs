@@ -18,7 +18,7 @@ namespace BradeMex.NET.Bodies
                 _ids = new List<uint>();
                 // Takes the first run of digits between two slashes, so "/zone/12/status" gives
                 // 12; a trailing id with no closing slash yields no match.
-                var m = Regex.Match(ZoneStatus.href, @"\/(?<id>[0-9]+)\/");
+                var m = Regex.Match(ZoneStatus.href ?? "", @"\/(?<id>[0-9]+)\/");
                 if (m.Success)
                 {
                     try

@@ -25,7 +25,7 @@ namespace BradeMex.NET.Bodies
                 
                 // No closing slash is needed here, so "/zone/12" gives 12; unlike the status
                 // bodies, the list is rebuilt on every read.
-                var m1 = Regex.Match(Zone.href, @"\/(?<id>[0-9]+)");
+                var m1 = Regex.Match(Zone?.href ?? "", @"\/(?<id>[0-9]+)");
                 if (m1.Success)
                 {
                     try
@@ -47,7 +47,7 @@ namespace BradeMex.NET.Bodies
 
     public class MultiZoneDefinitionBody : ILeapBody
     {
-        public List<uint> Ids { get; set; }
-        public ZoneDefinition[] Zones { get; set; }
+        public List<uint> Ids => Zones.SelectMany(zone => new ZoneDefinitionBody { Zone = zone }.Ids).ToList();
+        public ZoneDefinition[] Zones { get; set; } = [];
     }
 }

@@ -49,7 +49,7 @@ namespace BradeMex.NET.Bodies
         public int GetId()
         {
             // Needs digits followed by a slash; "/zone/7/status" gives 7.
-            var m = Regex.Match(href, @"\/(?<id>[0-9]+)\/");
+            var m = Regex.Match(href ?? "", @"\/(?<id>[0-9]+)\/");
             if (m.Success)
             {
                 try

@@ -16,7 +16,7 @@ namespace BradeMex.NET.Bodies
                 
                 _ids = new List<uint>();
                 // Same rule as the zone status body: first digit run enclosed by slashes.
-                var m = Regex.Match(ZoneTypeGroupStatus.href, @"\/(?<id>[0-9]+)\/");
+                var m = Regex.Match(ZoneTypeGroupStatus.href ?? "", @"\/(?<id>[0-9]+)\/");
                 
                 if (m.Success)
                 {

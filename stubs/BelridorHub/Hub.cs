@@ -457,10 +457,12 @@ public sealed class Hub : IAsyncDisposable
             switch ((command?["CommandType"] as JValue)?.Value as string)
             {
                 case "GoToGroupLightingLevel":
-                    if (Level(command!.SelectToken("GroupLightingLevelParameters.Level")) is not { } level
-                        || !FadeTimeIsValid(command["GroupLightingLevelParameters"]))
-                        return BadCommand("GroupLightingLevelParameters needs a Level from 0 to 100.");
-                    status["Level"] = level;
+                    var parameters = command!["GroupLightingLevelParameters"];
+                    var level = Level(parameters?["Level"]);
+                    if ((level == null && parameters?["Level"] != null) || !FadeTimeIsValid(parameters))
+                        return BadCommand("GroupLightingLevelParameters needs a Level, if any, from 0 to 100.");
+                    if (level != null)
+                        status["Level"] = level;
                     break;
                 case "GoToScene":
                     if ((string?)command!.SelectToken("GoToSceneParameters.CurrentScene.href") is not { Length: > 0 } scene)

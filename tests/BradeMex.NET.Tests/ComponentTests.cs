@@ -97,6 +97,8 @@ public class ComponentTests
             () => area.GoToGroupLightingLevelAsync(new GroupLightingLevelParameters { Level = 80 }), s => s?.Level == 80);
         Assert.Equal("/area/1/status", leveled.href);
         await area.GoToSceneAsync("/scene/3");
+        // Parameters without a level leave the level as it is.
+        await area.GoToGroupLightingLevelAsync(new GroupLightingLevelParameters { FadeTime = "00:00:02" });
 
         var fresh = new AreaComponent(1, processor);
         var status = await fresh.GetOrRequestAreaStatusAsync();

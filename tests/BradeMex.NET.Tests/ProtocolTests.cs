@@ -3,6 +3,7 @@ using BradeMex.NET.Components;
 using BradeMex.NET.Helpers;
 using BradeMex.NET.Models;
 using BradeMex.NET.Models.Enums;
+using BradeMex.NET.Models.SubClasses;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -45,6 +46,14 @@ public class ProtocolTests
             Decode("ExceptionDetail", "{\"Message\":\"no such zone\"}"));
         Assert.Equal("no such zone", error.Body.Message);
 
+        var area = Assert.IsType<LeapMessage<OneAreaDefinitionBody>>(
+            Decode("OneAreaDefinition", "{\"Area\":{\"href\":\"/area/2\",\"Name\":\"Hall\"}}"));
+        Assert.Equal([2u], area.Body.Ids);
+        var zones = Assert.IsType<LeapMessage<MultiZoneDefinitionBody>>(
+            Decode("MultipleZoneDefinition", "{\"Zones\":[{\"href\":\"/zone/1\"},{\"href\":\"/zone/4\"}]}"));
+        Assert.Equal([1u, 4u], zones.Body.Ids);
+        Assert.Empty(Assert.IsType<LeapMessage<MultiZoneBody>>(Decode("MultipleZoneStatus", "{}")).Body.Ids);
+
         var untyped = Decode("OneButtonDefinition", "{\"Button\":{}}");
         Assert.Equal(typeof(LeapBaseMessage), untyped.GetType());
         Assert.Equal("200 OK", untyped.Header.StatusCode);
@@ -60,6 +69,16 @@ public class ProtocolTests
         Assert.Empty(new AreaBody { AreaStatus = { href = "/area/2" } }.Ids);
         Assert.Equal([1u], new LEDBody { LEDStatus = { href = "/led/1/status" } }.Ids);
         Assert.Empty(new LEDBody { LEDStatus = { href = "/led/99999999999/status" } }.Ids);
+        Assert.Empty(new DeviceBody().Ids);
+    }
+
+    [Fact]
+    public void HvacProperties_SupportWhatTheyList_AndNothingOfAListTheyLack()
+    {
+        var properties = JsonConvert.DeserializeObject<SingleSetPointHVACProperties>("{\"FanModes\":[\"Auto\"]}")!;
+
+        Assert.Equal(1, properties.SupportsFanModes(HvacFanMode.Auto));
+        Assert.Equal(0, properties.SupportsOperatingModes(HvacOperatingMode.Cool));
     }
 
     [Fact]

@@ -11,7 +11,7 @@ namespace BradeMex.NET.Models.Bodies
         /// <summary>
         /// Returns Ids of multiple Areas
         /// </summary>
-        public List<uint> Ids { get; }
+        public List<uint> Ids => AreaSummaries?.Where(summary => summary.Href != null).Select(summary => (uint)summary.Id).ToList() ?? new();
 
         /// <summary>
         /// List of AreaSummary

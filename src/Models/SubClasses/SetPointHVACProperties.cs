@@ -28,12 +28,12 @@ public class SetPointHVACProperties
         CrestronConverter.ToCrestronBool(EcoModeProperties is not null &&
                                          EcoModeProperties.EnabledState == EnabledTypes.Enabled);
 
-    public ushort SupportsFanModes(HvacFanMode fanMode) => CrestronConverter.ToCrestronBool(FanModes!.Contains(fanMode));
+    public ushort SupportsFanModes(HvacFanMode fanMode) => CrestronConverter.ToCrestronBool(FanModes?.Contains(fanMode));
 
     public ushort SupportsOperatingModes(HvacOperatingMode operatingMode) =>
-        CrestronConverter.ToCrestronBool(OperatingModes!.Contains(operatingMode));
+        CrestronConverter.ToCrestronBool(OperatingModes?.Contains(operatingMode));
 
-    public ushort SupportsTemperatureScale(TemperatureScales scale) => CrestronConverter.ToCrestronBool(TemperatureScales!.Contains(scale));
+    public ushort SupportsTemperatureScale(TemperatureScales scale) => CrestronConverter.ToCrestronBool(TemperatureScales?.Contains(scale));
 }
 
 public class HSVTuningLevel
