@@ -49,7 +49,8 @@ public class BradeMexProcessor : IAsyncDisposable
 
     public void AddComponent(IComponent component)
     {
-        _components.Add(component);
+        lock (_components)
+            _components.Add(component);
     }
 
     public async ValueTask DisposeAsync()
@@ -125,7 +126,8 @@ public class BradeMexProcessor : IAsyncDisposable
 
     public void RemoveComponent(IComponent component)
     {
-        _components.Remove(component);
+        lock (_components)
+            _components.Remove(component);
         component.Cleanup(this);
     }
 
@@ -175,7 +177,9 @@ public class BradeMexProcessor : IAsyncDisposable
                 if (JsonConvert.DeserializeObject<LeapBaseMessage>(e.Message) is { } message)
                 {
                     var clientTag = message.Header.ClientTag;
-                    var target = _components.Where(by => by.TargetClientTag == clientTag);
+                    List<IComponent> target;
+                    lock (_components)
+                        target = _components.Where(by => by.TargetClientTag == clientTag).ToList();
 
                     foreach (var component in target)
                     {

@@ -55,7 +55,7 @@ namespace BradeMex.NET.Commands
                 // Each wait gets its own 10 second default timeout. Cancelling the token makes
                 // ReadAsync throw OperationCanceledException, so the TimeoutException below is
                 // reached only in rare cases.
-                var cts = new CancellationTokenSource(timeout.Value);
+                using var cts = new CancellationTokenSource(timeout.Value);
                 while (!cts.IsCancellationRequested)
                 {
                     // Replies with another tag are read and dropped, so they never reach whoever

@@ -33,11 +33,8 @@ public class AreaComponent : IComponent, IDisposable
                 if (areaMessage.Body.Ids.Contains((uint)AreaId))
                 {
                     MergeAreaStatus(areaMessage.Body.AreaStatus);
+                    if (AreaStatusChanged != null) AreaStatusChanged(this, AreaStatus);
                 }
-
-                // This event is raised for every area message, even one that does not name this
-                // area, so the status passed may still be null.
-                if (AreaStatusChanged != null) AreaStatusChanged(this, AreaStatus);
                 break;
             case LeapMessage<MultiAreaBody> multiAreaMessage:
                 // Only statuses whose id matches this area are merged, and more than one match is
@@ -45,7 +42,8 @@ public class AreaComponent : IComponent, IDisposable
                 foreach (var status in multiAreaMessage.Body.AreaStatuses.Where(status => status.GetId() == AreaId))
                     MergeAreaStatus(status);
 
-                if (AreaStatusChanged != null) AreaStatusChanged(this, AreaStatus);
+                if (AreaStatusChanged != null && multiAreaMessage.Body.AreaStatuses.Any(status => status.GetId() == AreaId))
+                    AreaStatusChanged(this, AreaStatus);
                 break;
         }
     }

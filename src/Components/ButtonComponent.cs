@@ -41,11 +41,11 @@ public class ButtonComponent : IComponent
 
     public void Cleanup(BradeMexProcessor processor)
     {
-        // This blocks until the tag is released and the URL is unsubscribed, and only then cancels
-        // the retry loop.
+        // The retry loop is cancelled first, so that it stops even if releasing the tag or
+        // unsubscribing fails; then this blocks until both are done.
+        _cts.Cancel();
         _processor.ExecuteCommandAsync(new ReleaseClientTagCommand(TargetClientTag)).Wait();
         _processor.ExecuteCommandAsync(new UnsubscribeFromUrl($"/button/{ButtonId}/status/event")).Wait();
-        _cts.Cancel();
     }
 
     public async Task TriggerButton(ButtonEventState pressType)

@@ -53,11 +53,11 @@ public class DimmableZoneComponent : ZoneComponent
              return;
          }
         
-         // A control type other than dimmer is only logged. The component keeps running, and the
-         // next line still reports it as valid.
+         // A control type other than dimmer is only logged. The component keeps running.
          if (_zoneDefinition.ControlType != Models.Enums.ControlType.Dimmed)
          {
              _log.Error("Zone {ZoneId} is not dimmable, but DimmableZoneComponent was created.", ZoneId);
+             return;
          }
         
          _log.Debug("DimmableZoneComponent for Zone {ZoneId} is valid.", ZoneId);

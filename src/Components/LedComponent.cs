@@ -59,9 +59,9 @@ namespace BradeMex.NET.Components
         /// </summary>
         public void Cleanup(BradeMexProcessor processor)
         {
+            _cts.Cancel();
             _processor.ExecuteCommandAsync(new ReleaseClientTagCommand(TargetClientTag)).Wait();
             _processor.ExecuteCommandAsync(new UnsubscribeFromUrl($"/led/{LedId}/status")).Wait();
-            _cts.Cancel();
         }
 
         /// <summary>

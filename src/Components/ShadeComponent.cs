@@ -62,8 +62,7 @@ namespace BradeMex.NET.Components
         }
 
         /// <summary>
-        /// A wrong control type is only logged; the component keeps working, and the "valid"
-        /// message is still logged afterwards.
+        /// A wrong control type is only logged; the component keeps working.
         /// </summary>
         private void OnDefinitionObtained(object? sender, EventArgs e)
         {
@@ -72,7 +71,8 @@ namespace BradeMex.NET.Components
                 return;
             if (_zoneDefinition.ControlType != ControlType.Shade)
                 _log.Error("Zone {ZoneId} is not control type \"Shade\", but \"Shade\" was created.", ZoneId);
-            _log.Information("Shade for Zone {ZoneId} is valid.", ZoneId);
+            else
+                _log.Information("Shade for Zone {ZoneId} is valid.", ZoneId);
         }
 
         /// <summary>

@@ -39,16 +39,17 @@ namespace BradeMex.NET.Components
         protected int ZoneId { get; private set; }
 
         /// <summary>
-        /// ZoneStatusChanged fires for every zone or multi-zone message, even when none of it is
-        /// for this zone and the cached status did not change.
+        /// ZoneStatusChanged fires for every zone or multi-zone message that holds this zone's status.
         /// </summary>
         public void Accept(LeapBaseMessage message)
         {
             if (message is LeapMessage<ZoneBody> zoneMessageBody)
             {
                 if (zoneMessageBody.Body.Ids.Contains((uint)ZoneId))
+                {
                     _zoneStatus = zoneMessageBody.Body.ZoneStatus;
-                ZoneStatusChanged?.Invoke(this, EventArgs.Empty);
+                    ZoneStatusChanged?.Invoke(this, EventArgs.Empty);
+                }
             }
             else if (message is LeapMessage<MultiZoneBody> multiZoneMessageBody)
             {
@@ -57,7 +58,8 @@ namespace BradeMex.NET.Components
                 {
                     _zoneStatus = status;
                 }
-                ZoneStatusChanged?.Invoke(this, EventArgs.Empty);
+                if (multiZoneMessageBody.Body.ZoneStatuses.Any(status => status.GetId() == ZoneId))
+                    ZoneStatusChanged?.Invoke(this, EventArgs.Empty);
             }
         }
 

@@ -11,7 +11,8 @@ namespace BradeMex.NET.Helpers;
 /// </summary>
 public class TriggerButtonCommandBody : ILeapBody
 {
-    public List<uint> Ids { get; }
+    [JsonIgnore]
+    public List<uint> Ids => new();
     public TriggerButtonCommandSubBody Command { get; set; }
 }
 
