@@ -39,10 +39,11 @@ public class AreaComponent : IComponent, IDisposable
             case LeapMessage<MultiAreaBody> multiAreaMessage:
                 // Only statuses whose id matches this area are merged, and more than one match is
                 // merged in order.
-                foreach (var status in multiAreaMessage.Body.AreaStatuses.Where(status => status.GetId() == AreaId))
+                var matching = multiAreaMessage.Body.AreaStatuses.Where(status => status.GetId() == AreaId).ToList();
+                foreach (var status in matching)
                     MergeAreaStatus(status);
 
-                if (AreaStatusChanged != null && multiAreaMessage.Body.AreaStatuses.Any(status => status.GetId() == AreaId))
+                if (AreaStatusChanged != null && matching.Count > 0)
                     AreaStatusChanged(this, AreaStatus);
                 break;
         }

@@ -54,11 +54,12 @@ namespace BradeMex.NET.Components
             else if (message is LeapMessage<MultiZoneBody> multiZoneMessageBody)
             {
                 // If several entries match this zone, the last one wins.
-                foreach (var status in multiZoneMessageBody.Body.ZoneStatuses.Where(status => status.GetId() == ZoneId))
+                var matching = multiZoneMessageBody.Body.ZoneStatuses.Where(status => status.GetId() == ZoneId).ToList();
+                foreach (var status in matching)
                 {
                     _zoneStatus = status;
                 }
-                if (multiZoneMessageBody.Body.ZoneStatuses.Any(status => status.GetId() == ZoneId))
+                if (matching.Count > 0)
                     ZoneStatusChanged?.Invoke(this, EventArgs.Empty);
             }
         }
