@@ -21,7 +21,7 @@ public class AreaComponent : IComponent, IDisposable
         _processor = processor;
     }
     public int AreaId { get; private set; }
-    public string TargetClientTag { get; set; } = "AllAreasSubscriber";
+    public string TargetClientTag { get; set; } = BradeMexProcessor.AreaSubscriberClientTag;
     public event EventHandler<AreaStatus>? AreaStatusChanged;
 
     public void Accept(LeapBaseMessage message)

@@ -21,7 +21,7 @@ namespace BradeMex.NET.Components
         /// <summary>
         /// Defaults to a shared tag rather than one obtained per zone.
         /// </summary>
-        public string? TargetClientTag { get; set; } = "AllZonesSubscriber";
+        public string? TargetClientTag { get; set; } = BradeMexProcessor.ZoneSubscriberClientTag;
         public ZoneComponent(int zoneId, BradeMexProcessor processor)
         {
             ZoneId = zoneId;
