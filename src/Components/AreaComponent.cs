@@ -111,7 +111,7 @@ public class AreaComponent : IComponent, IDisposable
         var status = await GetOrRequestAreaStatusAsync();
 
         if (status.Level != null)
-            return (int?)status.Level;
+            return status.Level;
 
         _log.Warning("Area does not support dimmed level. Returning null.");
         return null;

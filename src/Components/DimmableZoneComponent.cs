@@ -30,7 +30,7 @@ public class DimmableZoneComponent : ZoneComponent
          var status = await GetOrRequestZoneStatusAsync();
          if (status.Level.HasValue)
          {
-             return (int)status.Level.Value;
+             return status.Level.Value;
          }
 
          _log.Debug("Zone {ZoneId} level is not available.", ZoneId);

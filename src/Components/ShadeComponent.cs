@@ -26,15 +26,14 @@ namespace BradeMex.NET.Components
         public event EventHandler<LevelChangedEventArgs>? LevelChanged;
 
         /// <summary>
-        /// Returns null, with a warning, when the status carries no level; any fraction in the
-        /// level is dropped by the int cast.
+        /// Returns null, with a warning, when the status carries no level.
         /// </summary>
         public async Task<int?> GetOrRequestLevelAsync()
         {
             var status = await GetOrRequestZoneStatusAsync();
             if (status.Level.HasValue)
             {
-                return (int)status.Level.Value;
+                return status.Level.Value;
             }
             _log.Warning("Zone {ZoneId} level is not available.", ZoneId);
             return null;
@@ -82,7 +81,7 @@ namespace BradeMex.NET.Components
         private void OnLevelChanged(object? sender, EventArgs args)
         {
             if (_zoneStatus?.Level != null)
-                LevelChanged?.Invoke(this, new LevelChangedEventArgs((int)_zoneStatus.Level));
+                LevelChanged?.Invoke(this, new LevelChangedEventArgs(_zoneStatus.Level));
         }
     }
 }

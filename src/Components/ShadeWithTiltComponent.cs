@@ -24,15 +24,14 @@ namespace BradeMex.NET.Components
         public event EventHandler<LevelWithTiltChangedEventArgs>? LevelChanged;
 
         /// <summary>
-        /// Returns null, with a warning, when the status carries no level; any fraction in the
-        /// level is dropped by the int cast.
+        /// Returns null, with a warning, when the status carries no level.
         /// </summary>
         public async Task<int?> GetOrRequestLevelAsync()
         {
             var status = await GetOrRequestZoneStatusAsync();
             if (status.Level.HasValue)
             {
-                return (int)status.Level.Value;
+                return status.Level.Value;
             }
             _log.Warning("Zone {ZoneId} level is not available.", ZoneId);
             return null;
@@ -76,7 +75,7 @@ namespace BradeMex.NET.Components
         {
             if (_zoneStatus?.Level != null)
                 LevelChanged?.Invoke(this, new LevelWithTiltChangedEventArgs(
-                    (int?)_zoneStatus.Level, (int?)_zoneStatus?.Tilt));
+                    _zoneStatus.Level, _zoneStatus.Tilt));
         }
     }
 }
