@@ -27,13 +27,12 @@ namespace BradeMex.NET.Commands
         /// </summary>
         public async Task ExecuteAsync(CommandContext context)
         {
-            var loginBody = await context.SendJsonMessage(
+            var response = await context.SendJsonMessage(
                 ProtocolUtil.BuildLoginMessage(Username, Password));
 
-            var baseResponse = loginBody;
-            if (baseResponse is not LeapMessage<LoginUpdateBody> loginResponseBody)
+            if (response is not LeapMessage<LoginUpdateBody> loginResponseBody)
             {
-                if(baseResponse is LeapMessage<ExceptionBody> exceptionBody)
+                if(response is LeapMessage<ExceptionBody> exceptionBody)
                     throw new Exception("Login failed with exception: " + exceptionBody.Body.Message);
                 throw new Exception("Invalid response to login command");
             }
