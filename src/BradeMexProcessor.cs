@@ -179,7 +179,7 @@ public class BradeMexProcessor : IAsyncDisposable
                     var clientTag = message.Header.ClientTag;
                     List<IComponent> target;
                     lock (_components)
-                        target = _components.Where(by => by.TargetClientTag == clientTag).ToList();
+                        target = _components.Where(component => component.TargetClientTag == clientTag).ToList();
 
                     foreach (var component in target)
                     {

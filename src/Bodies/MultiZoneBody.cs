@@ -28,10 +28,10 @@ namespace BradeMex.NET.Bodies
                 }
 
                 _ids = new List<uint>();
-                foreach (var areaStatus in ZoneStatuses)
+                foreach (var zoneStatus in ZoneStatuses)
                 {
                     // Needs a slash after the digits; a missing href adds nothing. Ids keep list order.
-                    var zoneMatch = Regex.Match(areaStatus.href ?? "", @"\/(?<id>[0-9]+)\/");
+                    var zoneMatch = Regex.Match(zoneStatus.href ?? "", @"\/(?<id>[0-9]+)\/");
                     if (zoneMatch.Success)
                     {
                         try

@@ -21,24 +21,24 @@ namespace BradeMex.NET.Bodies
         {
             get
             {
-                var m = new List<uint>();
+                var ids = new List<uint>();
                 
                 // No closing slash is needed here, so "/zone/12" gives 12; unlike the status
                 // bodies, the list is rebuilt on every read.
-                var m1 = Regex.Match(Zone?.href ?? "", @"\/(?<id>[0-9]+)");
-                if (m1.Success)
+                var match = Regex.Match(Zone?.href ?? "", @"\/(?<id>[0-9]+)");
+                if (match.Success)
                 {
                     try
                     {
                         // Overflowing values are dropped and the list stays empty.
-                        m.Add(uint.Parse(m1.Groups["id"].Value));
+                        ids.Add(uint.Parse(match.Groups["id"].Value));
                     }
                     catch
                     {
                     }
                 }
                 
-                return m;
+                return ids;
             }
         }
 

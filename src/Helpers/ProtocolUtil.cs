@@ -201,10 +201,10 @@ public class ProtocolUtil
     /// <summary>
     /// Builds a LEAP command message to go to a group lighting level.
     /// </summary>
-    /// <param name="zoneId"></param>
-    /// <param name="pars"></param>
+    /// <param name="areaId"></param>
+    /// <param name="parameters"></param>
     /// <returns></returns>
-    public static LeapBaseMessage BuildGoToGroupLightingLevelRequest(int zoneId, GroupLightingLevelParameters pars)
+    public static LeapBaseMessage BuildGoToGroupLightingLevelRequest(int areaId, GroupLightingLevelParameters parameters)
     {
         // The parameters object is placed in the body as given, so its level and fade time must
         // already be in wire form.
@@ -213,14 +213,14 @@ public class ProtocolUtil
             CommuniqueType = CommuniqueType.CreateRequest,
             Header = new LeapHeader
             {
-                Url = $"/area/{zoneId}/commandprocessor"
+                Url = $"/area/{areaId}/commandprocessor"
             },
             Body = new CommandBody
             {
                 Command = new LeapCommand
                 {
                     CommandType = CommandType.GoToGroupLightingLevel,
-                    GroupLightingLevelParameters = pars
+                    GroupLightingLevelParameters = parameters
                 }
             }
         };
