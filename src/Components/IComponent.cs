@@ -14,16 +14,16 @@ namespace BradeMex.NET.Components
         public string TargetClientTag { get; set; }
 
         /// <summary>
-        /// Occurs when a new message arrives from the LeapProcessor and this component accepts the message.
+        /// Occurs when a new message arrives from the BradeMexProcessor and this component accepts the message.
         /// </summary>
         /// <param name="message">Incoming message</param>
         public void Accept(LeapBaseMessage message);
 
         /// <summary>
-        /// Called by the LeapProcessor when the connection is closed.
+        /// Called by the BradeMexProcessor when the connection is closed.
         /// Performs cleanup tasks and/or unpacks queued messages.
         /// </summary>
-        /// <param name="processor">The calling leap processor.</param>
+        /// <param name="processor">The calling BradeMexProcessor.</param>
         public void Cleanup(BradeMexProcessor processor);
     }
 }
