@@ -20,7 +20,7 @@ public class BradeMexProcessor : IAsyncDisposable
     private readonly BradeMexOptions _options;
     private readonly ILogger _log = Log.ForContext<BradeMexProcessor>();
 
-    private Channel<LeapBaseMessage> _responseChannel = System.Threading.Channels.Channel.CreateUnbounded<LeapBaseMessage>();
+    private Channel<LeapBaseMessage> _responseChannel = Channel.CreateUnbounded<LeapBaseMessage>();
     private BelridorTcpClient? _client;
     private bool _isConnecting;
     private Timer _pingTimer;
@@ -143,7 +143,7 @@ public class BradeMexProcessor : IAsyncDisposable
         if (_client == null)
             throw new InvalidOperationException("Client is not connected.");
 
-        _responseChannel = System.Threading.Channels.Channel.CreateUnbounded<LeapBaseMessage>();
+        _responseChannel = Channel.CreateUnbounded<LeapBaseMessage>();
         var context = new CommandContext(_client, _responseChannel.Reader, _clientTagManager);
 
         await command.ExecuteAsync(context);
@@ -154,14 +154,14 @@ public class BradeMexProcessor : IAsyncDisposable
         if (_client == null)
             throw new InvalidOperationException("Client is not connected.");
 
-        _responseChannel = System.Threading.Channels.Channel.CreateUnbounded<LeapBaseMessage>();
+        _responseChannel = Channel.CreateUnbounded<LeapBaseMessage>();
         var context = new CommandContext(_client, _responseChannel.Reader, _clientTagManager);
 
         return await command.ExecuteAsync(context);
     }
     #endregion
 
-    #region Cosmetics
+    #region Connection
 
     private void ObtainClient()
     {
